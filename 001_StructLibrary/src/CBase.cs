@@ -85,9 +85,8 @@ namespace StructLibrary
         }
         public static decimal IN2MS(this decimal inc)
         {
-            // Only the inch-to-metre factor is applied before the cm-per-ms division, so 1 inch
-            // enters CM2MS as 0.0254.
-            return CM2MS(inc * 0.0254m);
+            // Inches to centimetres before the cm-per-ms division, so 1 inch enters CM2MS as 2.54.
+            return CM2MS(inc * 2.54m);
         }
         public static decimal MS2CM(this decimal ms)
         {
@@ -95,8 +94,8 @@ namespace StructLibrary
         }
         public static decimal MS2IN(this decimal ms)
         {
-            // Delay time to inches, using the same 0.0254 factor as IN2MS so the two stay inverse.
-            return CMpMS() * ms / 0.0254m;
+            // Delay time to inches, using the same 2.54 factor as IN2MS so the two stay inverse.
+            return CMpMS() * ms / 2.54m;
         }
         public static decimal IN2FT(this decimal inc)
         {
