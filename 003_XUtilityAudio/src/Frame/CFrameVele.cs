@@ -12,14 +12,14 @@ namespace XUtility.Audio.Frame
         private ushort 后面长度;
         /// <summary>
         /// The address is kept byte-reversed. The getter reverses it back before joining with dots,
-        /// and then PutBytes orders the bytes.
+        /// whatever the byte order on the wire.
         /// </summary>
         public string IP地址
         {
             get
             {
                 List<byte> 转换结果 = new List<byte>();
-                CUtily.PutBytes(转换结果, mIP地址.Reverse<byte>().ToArray<byte>(), 大端);
+                CUtily.PutBytes(转换结果, mIP地址.Reverse<byte>().ToArray<byte>(), false);
                 return string.Join<byte>(".", 转换结果);
             }
             set

@@ -56,6 +56,14 @@ namespace XUtility.Audio.Struct
             return Int2Fc((float)val, end, start);
         }
 
+        /// <summary>
+        /// SKPath.LineTo takes floats; the drawing code works in double Rectangle coordinates.
+        /// </summary>
+        public static void LineTo(this SKPath path, double x, double y)
+        {
+            path.LineTo((float)x, (float)y);
+        }
+
         public static SKPoint ConvertToPixel(this Point pt)
         {
             return new SKPoint((float)pt.X * Density, (float)pt.Y * Density);
