@@ -25,10 +25,22 @@ namespace XUtilityAudio.Tests
             CFile.LogFile = Path.Combine(Path.GetTempPath(), "xutility-tests", "log.txt");
         }
 
+        /// <summary>
+        /// Renders the view as a platform would: every element gets its renderer, then the view its size.
+        /// </summary>
         public static T Laid<T>(T view, double w, double h) where T : VisualElement
         {
+            Render(view);
             view.Layout(new Rectangle(0, 0, w, h));
             return view;
+        }
+
+        static void Render(Element element)
+        {
+            if (element is VisualElement visual)
+                visual.IsPlatformEnabled = true;
+            foreach (Element child in ((IElementController)element).LogicalChildren)
+                Render(child);
         }
 
         /// <summary>
