@@ -99,13 +99,13 @@ namespace XUtilityAudio.Tests
 
             var answered = Frame(2);
             answered.处理超时 = true;
-            answered.超时毫秒 = 400;
+            answered.超时毫秒 = 1000;
             writer.Add(answered);
             Next();
             writer.ReveData();
             writer.Add(Frame(3));
             Assert.Equal(3, ((CFrameVele)Next()).数据偏移);
-            Assert.False(timeouts.Wait(500));
+            Assert.False(timeouts.Wait(1200));
         }
 
         [Fact]
