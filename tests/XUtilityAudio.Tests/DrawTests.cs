@@ -57,11 +57,14 @@ namespace XUtilityAudio.Tests
         public void DraggingAQHandleOfTheSelectedBandChangesItsQ()
         {
             Host.Drag(view, Mid(eq.Rect), eq.Rect.MidX, eq.Rect.MidY);
-            // With Q 4.32 the right handle (10 x 10) sits (1 - 0.275) x 70 = 50 past the circle.
-            float handle = eq.Rect.Right + 50 + 5;
-            Host.Drag(view, new SKPoint(handle, eq.Rect.MidY), eq.Rect.Right + 10, eq.Rect.MidY);
-            Assert.Equal((1 - 10 / 70.0) * (15 - 0.27) + 0.27, eq.QValue.Value, 4);
-            Host.Drag(view, new SKPoint(eq.Rect.Right + 10 + 5, eq.Rect.MidY), eq.Rect.Right + 200, eq.Rect.MidY);
+            // With Q 4.32 the right handle (10 x 10) sits (1 - 0.275) x 70 = 50.75 past the circle.
+            var grab = new SKPoint(eq.Rect.Right + 55, eq.Rect.MidY);
+            Host.Drag(view, grab, grab.X, grab.Y);
+            Assert.Equal(4.32, eq.QValue.Value, 4);
+            // 10 px outward takes 10 / 70 of the range off Q.
+            Host.Drag(view, grab, grab.X + 10, grab.Y);
+            Assert.Equal(4.32 - 10 / 70.0 * (15 - 0.27), eq.QValue.Value, 4);
+            Host.Drag(view, new SKPoint(grab.X + 10, grab.Y), eq.Rect.Right + 200, eq.Rect.MidY);
             Assert.Equal(0.27, eq.QValue.Value, 6);
         }
 
@@ -98,15 +101,15 @@ namespace XUtilityAudio.Tests
             eq2.Gain.Value = 6;
             eq2.Statue.Active = false;
             view.ReDraw();
-            // 6 dB is log10(2) = 0.301 of the half height 181 above the 0 dB line.
-            Assert.InRange(TotalY(1000), 140, 144);
+            // 6 dB sits on the grid's 6 dB line, 15 + (1 - 27 / 42) x 362 = 144.3, the stroke from 143.
+            Assert.InRange(TotalY(1000), 143, 145);
             Assert.InRange(TotalY(4000), 194, 198);
             Assert.Equal(SKColors.Lime, Host.Pixel(view.Snapshot, (int)SConst.Fc2Int(10000, 800) + 35, 60));
             Assert.Equal(SKColors.Black, Host.Pixel(view.Snapshot, 2, 200));
 
             eq2.Statue.Active = true;
             view.ReDraw();
-            Assert.InRange(TotalY(4000), 140, 144);
+            Assert.InRange(TotalY(4000), 143, 147);
         }
     }
 

@@ -177,8 +177,8 @@ namespace XUtility.Audio.Draw
             RectFcGrid.Bottom = height;
 
             // Both values come from the dB range. With -21..21, GridZroe is the vertical middle of
-            // RectDraw, the 0 dB line.
-            GainScale = GridMindB / (GridMaxdB - GridMindB) * (float)RectDraw.Height;
+            // RectDraw, the 0 dB line. The curves hold log10 of the amplitude, so one unit is 20 dB.
+            GainScale = -20 / (GridMaxdB - GridMindB) * (float)RectDraw.Height;
             GridZroe = RectDraw.Top + ((1 + GridMindB / (GridMaxdB - GridMindB)) * RectDraw.Height);
 
             foreach (int fc in GridFcNormal.Keys)

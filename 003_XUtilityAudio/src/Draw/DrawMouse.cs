@@ -55,7 +55,8 @@ namespace XUtility.Audio.Draw
                         if (rectQ[i].Contains(p))
                         {
                             SelectItem.SetItem(EBandSelectType.Q, i);
-                            mouse.X = p.X - rectQ[i].MidX;
+                            // The offset from the handle's inner edge, the one that sits Qlen outside the circle.
+                            mouse.X = p.X - (i == 0 ? rectQ[i].Right : rectQ[i].Left);
                             return;
                         }
                     }

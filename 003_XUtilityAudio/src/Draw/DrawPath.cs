@@ -229,7 +229,7 @@ namespace XUtility.Audio.Draw
             int i = SelectItem.EQIndex;
             // A higher Q places the handles closer to the circle. At 50 percent with QBlandLen 70,
             // each sits 35 pixels outside the circle's edges.
-            int Qlen = (int)((1 - DataEQs[i].QValue.Percentage) * QBlandLen);
+            float Qlen = (float)((1 - DataEQs[i].QValue.Percentage) * QBlandLen);
             rectQ[0].Right = DataEQs[i].Rect.Left - Qlen;
             rectQ[0].Top = DataEQs[i].Rect.Top + (DataEQs[i].Rect.Height - wh) / 2;
             rectQ[0].Left = rectQ[0].Right - wh;
