@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using SkiaSharp;
 using XUtility.Audio.Draw;
 using XUtility.Audio.Struct;
@@ -51,6 +52,28 @@ namespace XUtilityAudio.Tests
             Host.Drag(view, Mid(eq.Rect), eq.Rect.MidX + 80, 196);
             Assert.Equal(fc, eq.Frequency.Value);
             Assert.Equal(0, eq.Gain.Value, 6);
+        }
+
+        [Fact]
+        public void OnAGridOf12ToMinus24DbAnEqPointSitsAndMovesOnItsDbLines()
+        {
+            var band = new SEQ(1000);
+            var grid = new DrawMouse() { DataEQs = new[] { band }, GridGainLime = new Dictionary<int, string>() { { 12, "" }, { -24, "" } } };
+            Host.Laid(grid, 850, 400);
+            // 0 dB lies 12 / 36 of the way down the 362-pixel grid.
+            Assert.Equal(15 + 362 / 3.0, band.Rect.MidY, 3);
+            Host.Drag(grid, Mid(band.Rect), band.Rect.MidX, band.Rect.MidY);
+            Assert.Equal(0, band.Gain.Value, 3);
+            Host.Drag(grid, Mid(band.Rect), band.Rect.MidX, 15);
+            Assert.Equal(12, band.Gain.Value, 3);
+        }
+
+        [Fact]
+        public void AViewNarrowerThanItsMarginsLaysOutWithoutCurves()
+        {
+            var narrow = new DrawMouse() { DataXover = new[] { new SHLpf(80) }, DataEQs = new[] { new SEQ(1000) } };
+            Host.Laid(narrow, 40, 400);
+            Assert.Equal(SKColors.Black, Host.Pixel(narrow.Snapshot, 20, 200));
         }
 
         [Fact]

@@ -152,5 +152,16 @@ namespace XUtilityAudio.Tests
             Assert.Equal(255, back.控制字码);
             Assert.Empty(back.数据内容);
         }
+
+        [Fact]
+        public void TwoLongFramesReadInOneGoComeOutInTurn()
+        {
+            var first = new CFrameValbefen() { 数据类型 = EValbefenControl.InputEqB, 控制字码 = 1, 数据内容 = new byte[150] };
+            var second = new CFrameValbefen() { 数据类型 = EValbefenControl.Fs, 控制字码 = 2, 数据内容 = new byte[150] };
+            Assert.True(CFrameValbefen.TryToFrame(first.ToBytes().Concat(second.ToBytes()).ToArray(), out CFrameValbefen back));
+            Assert.Equal(1, back.控制字码);
+            Assert.True(CFrameValbefen.TryToFrame(new byte[0], out back));
+            Assert.Equal(2, back.控制字码);
+        }
     }
 }

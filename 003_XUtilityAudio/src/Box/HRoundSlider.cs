@@ -26,12 +26,12 @@ namespace XUtility.Audio.Box
 
             if (BitmapMax != null)
             {
-                setVCenter(ref maxRect, Height);
+                setVCenter(ref maxRect, e.Info.Height);
                 canvas.DrawBitmap(BitmapMax, maxRect);
             }
             else if (PaintMax != null)
             {
-                setVCenter(ref maxRect, Height);
+                setVCenter(ref maxRect, e.Info.Height);
                 // TrackHeight / 2 is integer division, so an odd height rounds the radius down,
                 // e.g. 9 gives 4.
                 canvas.DrawRoundRect(new SKRoundRect(maxRect, TrackHeight / 2), PaintMax);
@@ -39,12 +39,12 @@ namespace XUtility.Audio.Box
 
             if (BitmapMin != null)
             {
-                setVCenter(ref minRect, Height);
+                setVCenter(ref minRect, e.Info.Height);
                 canvas.DrawBitmap(BitmapMin, minRect);
             }
             else
             {
-                setVCenter(ref minRect, Height);
+                setVCenter(ref minRect, e.Info.Height);
                 canvas.DrawRoundRect(new SKRoundRect(minRect, TrackHeight / 2), PaintMin);
             }
 

@@ -126,13 +126,14 @@ namespace XUtility.Audio.Box
 
         public override void Move(object sender, TouchActionEventArgs args)
         {
-            // Offset is relative to the stored press point, not to this view's origin.
+            // The page sets PreviewLocation to this view's origin, so x is the finger's place in
+            // the view, in pixels.
             var x = (args.Location.X - PreviewLocation.X) * SConst.Density;
             if (selected)
             {
                 // Subtracts the grab offset and one thumb width (the half-width of the thumb in
-                // pixels) to turn finger travel into thumb-left travel.
-                var change = x - mouse - ThumpWidth * SConst.Density;
+                // pixels) to turn the finger's place into the thumb's left edge.
+                var change = x - mouse - ThumpWidth;
                 // Percentage is thumb travel over MiddleDistance, the usable track length; e.g.
                 // width 200 at density 1 gives 170, so a change of 85 sets 0.5.
                 Data.Percentage = change / MiddleDistance;
@@ -179,23 +180,23 @@ namespace XUtility.Audio.Box
             {
                 // Track rects are re-centred vertically to TrackHeight; the full track is drawn
                 // first so the filled part paints over it.
-                setVCenter(ref maxRect, Height);
+                setVCenter(ref maxRect, e.Info.Height);
                 canvas.DrawBitmap(BitmapMax, maxRect);
             }
             else if (PaintMax != null)
             {
-                setVCenter(ref maxRect, Height);
+                setVCenter(ref maxRect, e.Info.Height);
                 canvas.DrawRect(maxRect, PaintMax);
             }
 
             if (BitmapMin != null)
             {
-                setVCenter(ref minRect, Height);
+                setVCenter(ref minRect, e.Info.Height);
                 canvas.DrawBitmap(BitmapMin, minRect);
             }
             else
             {
-                setVCenter(ref minRect, Height);
+                setVCenter(ref minRect, e.Info.Height);
                 canvas.DrawRect(minRect, PaintMin);
             }
 

@@ -60,13 +60,13 @@ namespace XUtility.Audio.Box
             }
 
             // Reserves one text height so the lowest label's baseline stays inside the view.
-            double legendspace = Height - PaintTextdB.TextSize;
+            double legendspace = e.Info.Height - PaintTextdB.TextSize;
             foreach (var item in GridGain)
             {
                 // Maps dB to a fraction from the top; with +15..-60, 0 dB lies at 15/75 = 0.2 of
                 // legendspace.
                 float h = (float)((1 - ((item.Key - GridMindB) / (GridMaxdB - GridMindB))) * legendspace);
-                canvas.DrawText(item.Value, (float)Width, h + PaintTextdB.TextSize, PaintTextdB);
+                canvas.DrawText(item.Value, e.Info.Width, h + PaintTextdB.TextSize, PaintTextdB);
             }
         }
     }

@@ -40,11 +40,11 @@ namespace XUtility.Audio.Box
                 return;
             }
 
-            // Top edge is Percentage × Height, so a larger percentage shows a shorter bar.
-            var level = new SKRect(0, (float)(Data.Percentage * Height), (float)Width, (float)Height);
+            // Top edge is Percentage × the canvas height, so a larger percentage shows a shorter bar.
+            var level = new SKRect(0, (float)(Data.Percentage * e.Info.Height), e.Info.Width, e.Info.Height);
 
             // Corner radius of half the width gives fully rounded ends.
-            canvas.DrawRoundRect(new SKRoundRect(level, (float)Width / 2), PaintBackground);
+            canvas.DrawRoundRect(new SKRoundRect(level, e.Info.Width / 2f), PaintBackground);
         }
     }
 }

@@ -122,7 +122,7 @@ namespace XUtility.Audio.Box
             {
                 // Removes the grab offset and one thumb height to get the thumb-top position in
                 // pixels.
-                double change = y - mouse - ThumpHeigh * SConst.Density;
+                double change = y - mouse - ThumpHeigh;
                 // Inverted because screen y grows downward; e.g. height 200 at density 1 gives
                 // MiddleDistance 170, and a change of 0 sets 1.0.
                 Data.Percentage = 1 - (change / MiddleDistance);
@@ -164,30 +164,30 @@ namespace XUtility.Audio.Box
 
             if (BitmapMin != null)
             {
-                setHCenter(ref minRect, Width);
+                setHCenter(ref minRect, e.Info.Width);
                 canvas.DrawBitmap(BitmapMin, minRect);
             }
             else
             {
-                setHCenter(ref minRect, Width);
+                setHCenter(ref minRect, e.Info.Width);
                 canvas.DrawRect(minRect, PaintMin);
             }
 
             if (BitmapMax != null)
             {
-                setHCenter(ref maxRect, Width);
+                setHCenter(ref maxRect, e.Info.Width);
                 canvas.DrawBitmap(BitmapMax, maxRect);
             }
             else if (PaintMax != null)
             {
-                setHCenter(ref maxRect, Width);
+                setHCenter(ref maxRect, e.Info.Width);
                 canvas.DrawRect(maxRect, PaintMax);
             }
 
             if (BitmapThump != null)
             {
                 // A bitmap thumb is centred at its own pixel width rather than TrackWidth.
-                setHCenter(ref thumpRect, Width, BitmapThump.Width);
+                setHCenter(ref thumpRect, e.Info.Width, BitmapThump.Width);
                 canvas.DrawBitmap(BitmapThump, thumpRect);
             }
             else

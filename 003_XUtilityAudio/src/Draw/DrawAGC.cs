@@ -77,7 +77,7 @@ namespace XUtility.Audio.Draw
 
         public override void Move(object sender, TouchActionEventArgs args)
         {
-            // The point is the offset from the press location, not an absolute position.
+            // The page sets PreviewLocation to this view's origin, so the point lies in the view.
             Point p = new Point(args.Location.X - PreviewView.PreviewLocation.X, args.Location.Y - PreviewView.PreviewLocation.Y);
             SKPoint pp = SConst.ConvertToPixel(p);
             switch (SelectType)
@@ -162,6 +162,7 @@ namespace XUtility.Audio.Draw
                 canvas.DrawPath(path, 总曲线画笔Fill);
             }
 
+            path.Dispose();
             canvas.DrawCircle(rectThrPro.MidX, rectThrPro.MidY, (float)FilterRectWH, SliderStrokePaint);
             canvas.DrawCircle(rectThr.MidX, rectThr.MidY, (float)FilterRectWH, SliderStrokePaint);
             canvas.DrawCircle(rectRat.MidX, rectRat.MidY, (float)FilterRectWH, SliderStrokePaint);

@@ -142,6 +142,7 @@ namespace XUtility.Audio.Draw
                 canvas.DrawPath(path, 总曲线画笔Fill);
             }
 
+            path.Dispose();
             canvas.DrawRect(rectRat1, SliderStrokePaint);
             canvas.DrawCircle(rectThr1.MidX, rectThr1.MidY, (float)FilterRectWH, SliderStrokePaint);
             canvas.DrawCircle(rectThr2.MidX, rectThr2.MidY, (float)FilterRectWH, SliderStrokePaint);

@@ -210,7 +210,7 @@ namespace XUtility.Audio.Draw
             base.OnPaintSurface(e);
 
             SKCanvas canvas = e.Surface.Canvas;
-            canvas.DrawRect(0, 0, (float)Width, (float)Height, PaintBackground);
+            canvas.DrawRect(0, 0, e.Info.Width, e.Info.Height, PaintBackground);
             // Below 50 in either size only the background is painted, so the grid is skipped while
             // the layout is degenerate.
             if (Width < 50 || Height < 50)
@@ -263,8 +263,8 @@ namespace XUtility.Audio.Draw
         /// </summary>
         protected void PaintFcGrid(SKCanvas canvas)
         {
-            canvas.DrawRect(0, 0, (float)Width, (float)MarginGrid.Top - SConst.Density, PaintBackground);
-            canvas.DrawRect(0, (float)RectDraw.Bottom + SConst.Density, (float)Width, (float)MarginGrid.Bottom, PaintBackground);
+            canvas.DrawRect(0, 0, (float)Width * SConst.Density, (float)RectDraw.Top - SConst.Density, PaintBackground);
+            canvas.DrawRect(0, (float)RectDraw.Bottom + SConst.Density, (float)Width * SConst.Density, (float)MarginGrid.Bottom * SConst.Density, PaintBackground);
 
             foreach (KeyValuePair<int, string> fc in GridFcNormal)
             {

@@ -125,6 +125,7 @@ namespace XUtility.Audio.Draw
                 canvas.DrawPath(path, 总曲线画笔Fill);
             }
 
+            path.Dispose();
             canvas.DrawCircle(rectThr.MidX, rectThr.MidY, (float)FilterRectWH, SliderStrokePaint);
             canvas.DrawCircle(rectRat.MidX, rectRat.MidY, (float)FilterRectWH, SliderStrokePaint);
         }

@@ -100,7 +100,7 @@ namespace XUtility.Audio.Draw
                         // Inverts the grid's dB-to-Y mapping using the stored Y offset. The gain
                         // is not clamped here, so dragging outside RectDraw can push it beyond the
                         // grid range.
-                        eq.Gain.Value = -(p.Y - mouse.Y - RectDraw.Top) / RectDraw.Height * (GridMaxdB - GridMindB) - GridMindB;
+                        eq.Gain.Value = GridMaxdB - (p.Y - mouse.Y - RectDraw.Top) / RectDraw.Height * (GridMaxdB - GridMindB);
                         ReDrawEQ(SelectItem.EQIndex);
                         raiseEQ(eq);
                     }

@@ -39,13 +39,13 @@ namespace XUtility.Audio.Draw
 
         /// <summary>
         /// All per-pixel buffers are sized to the drawing width, so every curve is recalculated
-        /// after a resize. If the width is zero, doubleAll is empty and the calculations are
-        /// skipped.
+        /// after a resize. If the width leaves no room between the margins, doubleAll is empty
+        /// and the calculations are skipped.
         /// </summary>
         protected override void OnSizeAllocated(double width, double height)
         {
             base.OnSizeAllocated(width, height);
-            int drawW = (int)(Width - MarginGrid.Left - MarginGrid.Right);
+            int drawW = System.Math.Max(0, (int)(Width - MarginGrid.Left - MarginGrid.Right));
             foreach (SHLpf hlp in DataXover)
             {
                 hlp.InitLen(drawW, (int)MarginGrid.Left);
@@ -143,6 +143,8 @@ namespace XUtility.Audio.Draw
                 canvas.DrawPoints(SKPointMode.Polygon, pointAll, 总曲线画笔Line);
             }
             
+            skPath.Dispose();
+
             //活动的滤波器矩形
             foreach (SHLpf item in DataXover)
             {
@@ -318,9 +320,8 @@ namespace XUtility.Audio.Draw
         {
             int wh = FilterRectWH / 2;
             double x = RectDraw.Left + SConst.Fc2Int((int)item.Frequency.Value, RectDraw.Width);
-            // Handle Y comes from gain / GridMaxdB around the vertical middle, which assumes the
-            // range is symmetric about zero; with a maximum of 0 dB this divides by zero.
-            float y = (float)(RectDraw.Top + (1 - item.Gain.Value / GridMaxdB) * RectDraw.Height / 2);
+            // Handle Y on the grid's linear dB scale, GridMaxdB at the top and GridMindB at the bottom.
+            float y = (float)(RectDraw.Top + (GridMaxdB - item.Gain.Value) / (GridMaxdB - GridMindB) * RectDraw.Height);
             item.Rect.Left = (float)x - wh;
             item.Rect.Top = y - wh;
             item.Rect.Right = (float)x + wh;

@@ -26,11 +26,11 @@ namespace XUtility.Audio.Frame
         {
             frame = null;
             ReveBuffer.AddRange(bytes);
-            // A buffer over 255 bytes cannot be one frame, so bytes are dropped up to the next
-            // header found past the first header and tail.
-            if (ReveBuffer.Count > 255)
+            // A buffer over 255 bytes that does not start with a header holds no frame at its
+            // start, so bytes are dropped up to the next header.
+            if (ReveBuffer.Count > 255 && BitConverter.ToUInt16(CUtily.GetBytes(ReveBuffer, 2, false, 大端), 0) != (ushort)默认帧头)
             {
-                for (int a = HeadLength + TailLength; a + 1 < ReveBuffer.Count; a++)
+                for (int a = 1; a + 1 < ReveBuffer.Count; a++)
                 {
                     if (BitConverter.ToUInt16(CUtily.GetBytes(ReveBuffer, 2, false, 大端, a), 0) == (ushort)默认帧头)
                     {
@@ -107,7 +107,7 @@ namespace XUtility.Audio.Frame
 
         public CFrameValbefen Clone(string ip)
         {
-            CFrameValbefen result = new CFrameValbefen() { 数据类型 = 数据类型, 数据内容 = (byte[])数据内容.Clone(), 说明 = 说明, 超时毫秒 = 超时毫秒, 处理超时 = 处理超时, 控制字码 = 控制字码 };
+            CFrameValbefen result = new CFrameValbefen() { 数据类型 = 数据类型, 数据内容 = (byte[])数据内容.Clone(), 说明 = 说明, 超时毫秒 = 超时毫秒, 处理超时 = 处理超时, 重试次数 = 重试次数, 控制字码 = 控制字码 };
             return result;
         }
 

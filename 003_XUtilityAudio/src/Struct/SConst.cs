@@ -76,6 +76,6 @@ namespace XUtility.Audio.Struct
         public static readonly double LogMax = System.Math.Log10(FcMax);
         public static readonly double LogMin = System.Math.Log10(FcMin);
 
-        public static Regex NumRegex = new Regex(@"^[/+/-]?\d+([/.]\d+)?");
+        public static Regex NumRegex = new Regex(@"^[+-]?\d+([.]\d+)?");
     }
 }
