@@ -17,7 +17,7 @@ namespace XUtility.Audio.Draw {
             // Gain/40 gives A as the square root of the linear amplitude gain: a 6 dB gain gives A
             // = 10^0.15 ≈ 1.413. The sample rate is fixed at 48 kHz, so only points up to 24 kHz
             // describe a distinct response.
-            double A = Math.Pow (10, eq.Gain.Value / 40), G, Fs = 48000;
+            double A = Math.Pow (10, eq.Gain.Value / 40), G, Fs = SConst.FS;
             // Normalized centre frequency: at 1000 Hz, w0 = 2π·1000/48000 ≈ 0.1309 rad.
             double w0 = 2 * Math.PI * eq.Frequency.Value / Fs;
             double alpha = Math.Sin (w0) / (2 * eq.QValue.Value);

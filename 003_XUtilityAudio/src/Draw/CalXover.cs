@@ -45,7 +45,7 @@ namespace XUtility.Audio.Draw
 			// Digital angular cutoff in radians per sample at the fixed 48 kHz rate. For example,
 			// 1000 Hz gives 2π·1000/48000 ≈ 0.1309. The cutoff must stay below 24000 Hz, or the
 			// tangent below passes its pole and the coefficients lose meaning.
-			KSpd = 2 * Math.PI * pf.Frequency.Value / 48000;
+			KSpd = 2 * Math.PI * pf.Frequency.Value / SConst.FS;
 
 			// Bilinear prewarp with the sample period taken as 1, so the analog cutoff lands
 			// exactly on the digital one. For 1000 Hz, tan(0.06545) ≈ 0.06554, so Qpd ≈ 0.13108.
@@ -1203,7 +1203,7 @@ namespace XUtility.Audio.Draw
 					// Each index is mapped to a display frequency by SConst.Int2Fc. The f
 					// parameter is not used for this.
 					f2 = SConst.Int2Fc(i, n, 0.0f);
-					w = 2 * Math.PI * f2 / 48000;
+					w = 2 * Math.PI * f2 / SConst.FS;
 					// Numerator evaluated at z = e^{jw}: B(e^{jw}) = b0 + b1·e^{−jw} +
 					// b2·e^{−2jw}, split into real and imaginary parts.
 					m_re = b[0] + b[1] * Math.Cos(w) + b[2] * Math.Cos(2 * w);
@@ -1223,7 +1223,7 @@ namespace XUtility.Audio.Draw
 				for (int i = 0; i < n; i++)
 				{
 					f2 = SConst.Int2Fc(i, n, 0.0f);
-					w = 2 * Math.PI * f2 / 48000;
+					w = 2 * Math.PI * f2 / SConst.FS;
 					m_re = b[0] + b[1] * Math.Cos(w) + b[2] * Math.Cos(2 * w);
 					m_im = -b[1] * Math.Sin(w) - b[2] * Math.Sin(2 * w);
 					n_re = a[0] + a[1] * Math.Cos(w) + a[2] * Math.Cos(2 * w);
