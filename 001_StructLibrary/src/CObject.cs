@@ -37,7 +37,7 @@ namespace StructLibrary
         public bool Enabled
         {
             // Writes the field directly, so Max or Min is stored even outside LBound..UBound.
-            set { mVal = value ? ((T)this.Max) : ((T)this.Min); }
+            set { mVal = value ? Max : Min; }
             get { return mVal.CompareTo(Max) == 0; }
         }
 

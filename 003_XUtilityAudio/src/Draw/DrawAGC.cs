@@ -163,9 +163,9 @@ namespace XUtility.Audio.Draw
             }
 
             path.Dispose();
-            canvas.DrawCircle(rectThrPro.MidX, rectThrPro.MidY, (float)FilterRectWH, SliderStrokePaint);
-            canvas.DrawCircle(rectThr.MidX, rectThr.MidY, (float)FilterRectWH, SliderStrokePaint);
-            canvas.DrawCircle(rectRat.MidX, rectRat.MidY, (float)FilterRectWH, SliderStrokePaint);
+            canvas.DrawCircle(rectThrPro.MidX, rectThrPro.MidY, FilterRectWH, SliderStrokePaint);
+            canvas.DrawCircle(rectThr.MidX, rectThr.MidY, FilterRectWH, SliderStrokePaint);
+            canvas.DrawCircle(rectRat.MidX, rectRat.MidY, FilterRectWH, SliderStrokePaint);
         }
 
         public void ReDraw()

@@ -144,8 +144,8 @@ namespace XUtility.Audio.Draw
 
             path.Dispose();
             canvas.DrawRect(rectRat1, SliderStrokePaint);
-            canvas.DrawCircle(rectThr1.MidX, rectThr1.MidY, (float)FilterRectWH, SliderStrokePaint);
-            canvas.DrawCircle(rectThr2.MidX, rectThr2.MidY, (float)FilterRectWH, SliderStrokePaint);
+            canvas.DrawCircle(rectThr1.MidX, rectThr1.MidY, FilterRectWH, SliderStrokePaint);
+            canvas.DrawCircle(rectThr2.MidX, rectThr2.MidY, FilterRectWH, SliderStrokePaint);
             canvas.DrawRect(rectRat2, SliderStrokePaint);
         }
 

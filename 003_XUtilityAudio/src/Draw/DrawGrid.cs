@@ -185,11 +185,11 @@ namespace XUtility.Audio.Draw
             {
                 // Frequencies go through Fc2Int between the left and right margins, then density
                 // turns them into pixels.
-                gridX[fc] = SConst.Density * (float)SConst.Fc2Int(fc, (Double)(width - MarginGrid.Right), (Double)MarginGrid.Left);
+                gridX[fc] = SConst.Density * (float)SConst.Fc2Int(fc, width - MarginGrid.Right, MarginGrid.Left);
             }
             foreach (int fc in GridFcLime.Keys)
             {
-                gridX[fc] = SConst.Density * (float)SConst.Fc2Int(fc, (Double)(width - MarginGrid.Right), (Double)MarginGrid.Left);
+                gridX[fc] = SConst.Density * (float)SConst.Fc2Int(fc, width - MarginGrid.Right, MarginGrid.Left);
             }
 
             foreach (int db in GridGainNormal.Keys)
@@ -223,7 +223,7 @@ namespace XUtility.Audio.Draw
                 {
                     // Every gain key is looked up in gridY, so a label added after the last size
                     // change throws until the next layout.
-                    canvas.DrawLine((float)RectDraw.Left, (Single)gridY[db.Key], (float)RectDraw.Right, (Single)gridY[db.Key], PaintNormalGrid);
+                    canvas.DrawLine((float)RectDraw.Left, gridY[db.Key], (float)RectDraw.Right, gridY[db.Key], PaintNormalGrid);
                     if (db.Value.Length > 0)
                     {
                         canvas.DrawText(db.Value, (float)RectDraw.Left, gridY[db.Key] + PaintTextdB.TextSize / 2, PaintTextdB);
@@ -242,7 +242,7 @@ namespace XUtility.Audio.Draw
 
             foreach (KeyValuePair<int, string> db in GridGainLime)
             {
-                canvas.DrawLine((float)RectDraw.Left, (Single)gridY[db.Key], (float)RectDraw.Right, (Single)gridY[db.Key], PaintLimeGrid);
+                canvas.DrawLine((float)RectDraw.Left, gridY[db.Key], (float)RectDraw.Right, gridY[db.Key], PaintLimeGrid);
                 if (db.Value.Length > 0)
                 {
                     canvas.DrawText(db.Value, (float)RectDraw.Left, gridY[db.Key] + PaintTextdB.TextSize / 2, PaintTextdB);

@@ -83,7 +83,7 @@ namespace XUtility.Audio.Draw
                 {
                     // Maps dB to Y with the top at GridMaxdB. With the range 0 to -72, -24 gives 1
                     // - 48/72 = 1/3 of GridY below the top margin.
-                    float zory = (float)(1 - (item.Key - GridMindB) / (GridMaxdB - GridMindB)) * GridY + (float)MarginGrid.Top;
+                    float zory = (1 - (item.Key - GridMindB) / (GridMaxdB - GridMindB)) * GridY + (float)MarginGrid.Top;
                     SKPoint a = new SKPoint((float)MarginGrid.Left, zory);
                     SKPoint b = new SKPoint((float)(Width - MarginGrid.Right), a.Y);
                     canvas.DrawLine(a, b, PaintNormalGrid);
@@ -97,7 +97,7 @@ namespace XUtility.Audio.Draw
 
                     // The same dB keys are spread across X with the minimum at the left: -24 gives
                     // 48/72 = 2/3 of GridX from the left margin.
-                    float zorx = (float)(item.Key - GridMindB) / (GridMaxdB - GridMindB) * GridX + (float)MarginGrid.Left;
+                    float zorx = (item.Key - GridMindB) / (GridMaxdB - GridMindB) * GridX + (float)MarginGrid.Left;
                     a = new SKPoint(zorx, (float)MarginGrid.Top);
                     // The vertical line runs one density unit past the bottom margin, forming a
                     // small tick above the X label.
@@ -112,7 +112,7 @@ namespace XUtility.Audio.Draw
 
                 foreach (KeyValuePair<int, string> item in GridGainLime)
                 {
-                    float zory = (float)(1 - (item.Key - GridMindB) / (GridMaxdB - GridMindB)) * GridY + (float)MarginGrid.Top;
+                    float zory = (1 - (item.Key - GridMindB) / (GridMaxdB - GridMindB)) * GridY + (float)MarginGrid.Top;
                     SKPoint a = new SKPoint((float)MarginGrid.Left, zory);
                     SKPoint b = new SKPoint((float)(Width - MarginGrid.Right), a.Y);
                     canvas.DrawLine(a, b, PaintLimeGrid);
@@ -122,7 +122,7 @@ namespace XUtility.Audio.Draw
                         canvas.DrawText(item.Value, a, PaintTextY);
                     }
 
-                    float zorx = (float)(item.Key - GridMindB) / (GridMaxdB - GridMindB) * GridX + (float)MarginGrid.Left;
+                    float zorx = (item.Key - GridMindB) / (GridMaxdB - GridMindB) * GridX + (float)MarginGrid.Left;
                     a = new SKPoint(zorx, (float)MarginGrid.Top);
                     b = new SKPoint(a.X, (float)(Height - MarginGrid.Bottom + SConst.Density));
                     canvas.DrawLine(a, b, PaintLimeGrid);

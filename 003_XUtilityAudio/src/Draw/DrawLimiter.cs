@@ -126,8 +126,8 @@ namespace XUtility.Audio.Draw
             }
 
             path.Dispose();
-            canvas.DrawCircle(rectThr.MidX, rectThr.MidY, (float)FilterRectWH, SliderStrokePaint);
-            canvas.DrawCircle(rectRat.MidX, rectRat.MidY, (float)FilterRectWH, SliderStrokePaint);
+            canvas.DrawCircle(rectThr.MidX, rectThr.MidY, FilterRectWH, SliderStrokePaint);
+            canvas.DrawCircle(rectRat.MidX, rectRat.MidY, FilterRectWH, SliderStrokePaint);
         }
 
         public void ReDraw()

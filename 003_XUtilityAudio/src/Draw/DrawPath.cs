@@ -268,7 +268,7 @@ namespace XUtility.Audio.Draw
             {
                 // The array index is passed on as the crossover's filter kind, so the order of
                 // DataXover carries meaning.
-                CalXover.CalPoint(DataXover[i], (EIndexHLpf)((byte)i));
+                CalXover.CalPoint(DataXover[i], (EIndexHLpf)i);
                 DataXover[i].Double2Float(GainScale, GridZroe);
                 calRect(DataXover[i]);
             }
