@@ -35,8 +35,7 @@ namespace StructLibrary
             string[] tps = str.Trim().Split(' ');
             foreach (var c in tps)
             {
-                byte ch = Convert.ToByte(c, 16);
-                arr.Add(ch);
+                arr.Add(Convert.ToByte(c, 16));
 
             }
             return arr.ToArray();
@@ -80,8 +79,7 @@ namespace StructLibrary
         /// </summary>
         public static decimal CM2MS(this decimal cm)
         {
-            decimal ms = CMpMS();
-            return cm / ms;
+            return cm / CMpMS();
         }
         public static decimal IN2MS(this decimal inc)
         {
@@ -117,8 +115,7 @@ namespace StructLibrary
         {
             // Speed of sound in cm per ms at 25 °C: 20.06 * sqrt(298.15) is about 346.4 m/s, so
             // about 34.64 cm/ms.
-            decimal C = (decimal)(20.06 * Math.Sqrt(273.15 + 25) / 1000 * 100);
-            return C;
+            return (decimal)(20.06 * Math.Sqrt(273.15 + 25) / 1000 * 100);
         }
         #endregion
 
@@ -148,8 +145,7 @@ namespace StructLibrary
         /// </summary>
         public static string Dian2Douhao(this string value)
         {
-            var xx = string.Format("{0}", 1.2f);
-            if (xx.Contains(','))
+            if (string.Format("{0}", 1.2f).Contains(','))
                 return value.Replace('.', ',');
             return value;
         }

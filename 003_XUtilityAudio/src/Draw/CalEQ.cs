@@ -79,8 +79,7 @@ namespace XUtility.Audio.Draw {
                         双 = (re_a * re_b + im_a * im_b);
                         // Atan rather than Atan2 keeps the result within -90..90 degrees, so
                         // larger phases fold into that range; a zero denominator gives ±90.
-                        phi = 180 * Math.Atan (单 / 双) / Math.PI;
-                        eq.纵坐标值d[i] = phi;
+                        eq.纵坐标值d[i] = 180 * Math.Atan (单 / 双) / Math.PI;
                     }
                     break;
                 #endregion

@@ -1234,8 +1234,7 @@ namespace XUtility.Audio.Draw
 					double n_che = n_re * m_re + n_im * m_im;
 					// Phase in degrees within ±180 for one section. Sums over several sections are
 					// not wrapped back into that range.
-					z = 180 * Math.Atan2(m_che, n_che) / Math.PI;
-					one[i] = z;
+					one[i] = 180 * Math.Atan2(m_che, n_che) / Math.PI;
 				}
 			}
 		}

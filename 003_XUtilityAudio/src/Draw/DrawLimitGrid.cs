@@ -83,8 +83,7 @@ namespace XUtility.Audio.Draw
                 {
                     // Maps dB to Y with the top at GridMaxdB. With the range 0 to -72, -24 gives 1
                     // - 48/72 = 1/3 of GridY below the top margin.
-                    float zory = (1 - (item.Key - GridMindB) / (GridMaxdB - GridMindB)) * GridY + (float)MarginGrid.Top;
-                    SKPoint a = new SKPoint((float)MarginGrid.Left, zory);
+                    SKPoint a = new SKPoint((float)MarginGrid.Left, (1 - (item.Key - GridMindB) / (GridMaxdB - GridMindB)) * GridY + (float)MarginGrid.Top);
                     SKPoint b = new SKPoint((float)(Width - MarginGrid.Right), a.Y);
                     canvas.DrawLine(a, b, PaintNormalGrid);
                     if (!string.IsNullOrEmpty(item.Value))
@@ -97,8 +96,7 @@ namespace XUtility.Audio.Draw
 
                     // The same dB keys are spread across X with the minimum at the left: -24 gives
                     // 48/72 = 2/3 of GridX from the left margin.
-                    float zorx = (item.Key - GridMindB) / (GridMaxdB - GridMindB) * GridX + (float)MarginGrid.Left;
-                    a = new SKPoint(zorx, (float)MarginGrid.Top);
+                    a = new SKPoint((item.Key - GridMindB) / (GridMaxdB - GridMindB) * GridX + (float)MarginGrid.Left, (float)MarginGrid.Top);
                     // The vertical line runs one density unit past the bottom margin, forming a
                     // small tick above the X label.
                     b = new SKPoint(a.X, (float)(Height - MarginGrid.Bottom + SConst.Density));
@@ -112,8 +110,7 @@ namespace XUtility.Audio.Draw
 
                 foreach (KeyValuePair<int, string> item in GridGainLime)
                 {
-                    float zory = (1 - (item.Key - GridMindB) / (GridMaxdB - GridMindB)) * GridY + (float)MarginGrid.Top;
-                    SKPoint a = new SKPoint((float)MarginGrid.Left, zory);
+                    SKPoint a = new SKPoint((float)MarginGrid.Left, (1 - (item.Key - GridMindB) / (GridMaxdB - GridMindB)) * GridY + (float)MarginGrid.Top);
                     SKPoint b = new SKPoint((float)(Width - MarginGrid.Right), a.Y);
                     canvas.DrawLine(a, b, PaintLimeGrid);
                     if (!string.IsNullOrEmpty(item.Value))
@@ -122,8 +119,7 @@ namespace XUtility.Audio.Draw
                         canvas.DrawText(item.Value, a, PaintTextY);
                     }
 
-                    float zorx = (item.Key - GridMindB) / (GridMaxdB - GridMindB) * GridX + (float)MarginGrid.Left;
-                    a = new SKPoint(zorx, (float)MarginGrid.Top);
+                    a = new SKPoint((item.Key - GridMindB) / (GridMaxdB - GridMindB) * GridX + (float)MarginGrid.Left, (float)MarginGrid.Top);
                     b = new SKPoint(a.X, (float)(Height - MarginGrid.Bottom + SConst.Density));
                     canvas.DrawLine(a, b, PaintLimeGrid);
                     if (!string.IsNullOrEmpty(item.Value))

@@ -56,8 +56,7 @@ namespace XUtility.Audio.Draw
 
         public override void Move(object sender, TouchActionEventArgs args)
         {
-            Point p = new Point(args.Location.X - PreviewView.PreviewLocation.X, args.Location.Y - PreviewView.PreviewLocation.Y);
-            SKPoint pp = SConst.ConvertToPixel(p);
+            SKPoint pp = SConst.ConvertToPixel(new Point(args.Location.X - PreviewView.PreviewLocation.X, args.Location.Y - PreviewView.PreviewLocation.Y));
             switch (SelectType)
             {
                 case EAGCSelectType.Threshole2:

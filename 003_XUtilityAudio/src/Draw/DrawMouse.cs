@@ -83,8 +83,7 @@ namespace XUtility.Audio.Draw
                 case EBandSelectType.HLpf:
                     if (SelectItem.HLpfIndex < DataXover.Length)
                     {
-                        double ch = SConst.Int2Fc(p.X - mouse.X, RectDraw.Right, RectDraw.Left);
-                        DataXover[SelectItem.HLpfIndex].Frequency.Value = ch;
+                        DataXover[SelectItem.HLpfIndex].Frequency.Value = SConst.Int2Fc(p.X - mouse.X, RectDraw.Right, RectDraw.Left);
                         ReDrawXover(SelectItem.HLpfIndex);
                         raiseXover(DataXover[SelectItem.HLpfIndex]);
                     }

@@ -311,8 +311,7 @@ namespace XUtility.Audio.Draw
         {
             for (int i = 0; i < line.Length; i++)
             {
-                double zoj = line[i] * GainScale + GridZroe;
-                fline[i].Y = (float)zoj;
+                fline[i].Y = (float)(line[i] * GainScale + GridZroe);
             }
         }
         

@@ -107,8 +107,7 @@ namespace XUtility.Audio.Frame
 
         public CFrameValbefen Clone(string ip)
         {
-            CFrameValbefen result = new CFrameValbefen() { 数据类型 = 数据类型, 数据内容 = (byte[])数据内容.Clone(), 说明 = 说明, 超时毫秒 = 超时毫秒, 处理超时 = 处理超时, 重试次数 = 重试次数, 控制字码 = 控制字码 };
-            return result;
+            return new CFrameValbefen() { 数据类型 = 数据类型, 数据内容 = (byte[])数据内容.Clone(), 说明 = 说明, 超时毫秒 = 超时毫秒, 处理超时 = 处理超时, 重试次数 = 重试次数, 控制字码 = 控制字码 };
         }
 
         public static EHead 默认帧头 = EHead.Valbefen;

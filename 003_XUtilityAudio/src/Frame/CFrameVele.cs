@@ -172,7 +172,7 @@ namespace XUtility.Audio.Frame
 
         public CFrameVele Clone(string ip)
         {
-            CFrameVele result = new CFrameVele()
+            return new CFrameVele()
             {
                 IP地址 = ip,
                 发送方向 = 发送方向,
@@ -180,7 +180,6 @@ namespace XUtility.Audio.Frame
                 数据类型 = 数据类型,
                 数据内容 = (byte[])数据内容.Clone(), 说明 = 说明, 超时毫秒 = 超时毫秒, 处理超时 = 处理超时, 重试次数 = 重试次数
             };
-            return result;
         }
 
         public override byte[] ToBytes()

@@ -69,8 +69,7 @@ namespace XUtility.Audio.Struct
         {
             for (int a = 0; a < 纵坐标值d.Length && a < 纵坐标值p.Length; a++)
             {
-                double value = 纵坐标值d[a] * time + zroe;
-                纵坐标值p[a].Y = (float)value;
+                纵坐标值p[a].Y = (float)(纵坐标值d[a] * time + zroe);
             }
         }
 
