@@ -23,9 +23,9 @@ namespace XUtility.Audio.Box
                   // Takes the first numeric match from the text. The event is raised only when the
                   // parsed value differs from the current one; the text is always reformatted from
                   // Data.
-                  if (match != null && double.TryParse(match.ToString(), out double zom) && zom != Data.Value)
+                  if (match != null && double.TryParse(match.ToString(), out double number) && number != Data.Value)
                   {
-                      Data.Value = zom;
+                      Data.Value = number;
                       raiseEvent();
                   };
                   update();

@@ -19,7 +19,7 @@ namespace XUtility.Audio.Draw
         private SKRect rectThr;
         private SKRect rectThrPro;
         private SKRect rectRat;
-        private SKRect rectZroe;
+        private SKRect rectZero;
         private EAGCSelectType SelectType = EAGCSelectType.None;
         private SKPoint pointMouse;
 
@@ -103,21 +103,21 @@ namespace XUtility.Audio.Draw
                     break;
                 case EAGCSelectType.Ratio2:
                     {
-                        double zxry = pp.Y - pointMouse.Y - MarginGrid.Top;
+                        double v = pp.Y - pointMouse.Y - MarginGrid.Top;
                         // thr1 is the pixel drop from the grid top to the upper threshold. The
                         // ratio is that drop over the drop left after the handle's Y is taken off,
                         // so dragging up raises the ratio.
                         double thr1 = (1 - Data.Threshole1.Percentage) * (Height - MarginGrid.VerticalThickness);
-                        zxry = thr1 - zxry;
+                        v = thr1 - v;
                         // At or above the threshold line the division would give zero, a negative
                         // value or infinity, so the ratio is pinned to its maximum.
-                        if (zxry <= 0)
+                        if (v <= 0)
                         {
                             Data.Ratio2.Value = Data.Ratio2.Max;
                         }
                         else
                         {
-                            Data.Ratio2.Value = thr1 / zxry;
+                            Data.Ratio2.Value = thr1 / v;
                         }
                         ReDraw();
                         raiseEvent();
@@ -146,7 +146,7 @@ namespace XUtility.Audio.Draw
             SKPath path = new SKPath();
             // The curve runs from the left-edge point through the lower threshold to the ratio
             // handle.
-            path.MoveTo(rectZroe.MidX, rectZroe.MidY);
+            path.MoveTo(rectZero.MidX, rectZero.MidY);
             path.LineTo(rectThr.MidX, rectThr.MidY);
             path.LineTo(rectRat.MidX, rectRat.MidY);
             canvas.DrawPath(path , 总曲线画笔Line);
@@ -205,10 +205,10 @@ namespace XUtility.Audio.Draw
             thr2 *= (Height - MarginGrid.VerticalThickness);
             mouseX = MarginGrid.Left;
             mouseY = rectThr.MidY + thr2;
-            rectZroe.Left = (float)mouseX - FilterRectWH;
-            rectZroe.Top = (float)mouseY - FilterRectWH; ;
-            rectZroe.Right = (float)mouseX + FilterRectWH;
-            rectZroe.Bottom = (float)mouseY + FilterRectWH; ;
+            rectZero.Left = (float)mouseX - FilterRectWH;
+            rectZero.Top = (float)mouseY - FilterRectWH; ;
+            rectZero.Right = (float)mouseX + FilterRectWH;
+            rectZero.Bottom = (float)mouseY + FilterRectWH; ;
 
             InvalidateSurface();
         }

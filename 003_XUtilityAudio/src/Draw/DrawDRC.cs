@@ -151,18 +151,18 @@ namespace XUtility.Audio.Draw
         public void ReDraw()
         {
             double x, y, z;
-            double xyc = 0, xyc2 = 0;
+            double offset2 = 0, offset1 = 0;
             // Offsets are scaled as a fraction of their maximum times the grid height, giving a
             // vertical shift in pixels for each segment.
-            xyc2 = Data.Offset1.Value / Data.Offset1.Max * (Height - MarginGrid.VerticalThickness);
-            xyc = Data.Offset2.Value / Data.Offset2.Max * (Height - MarginGrid.VerticalThickness);
+            offset1 = Data.Offset1.Value / Data.Offset1.Max * (Height - MarginGrid.VerticalThickness);
+            offset2 = Data.Offset2.Value / Data.Offset2.Max * (Height - MarginGrid.VerticalThickness);
 
             x = MarginGrid.Left;
             y = (1 - Data.Threshole1.Percentage) * (Height - MarginGrid.VerticalThickness) + MarginGrid.Top;
             // The left ratio point starts at the lower threshold height and drops by the remaining
             // height divided by Ratio1. Offset1 then shifts it.
             y += Data.Threshole1.Percentage * (Height - MarginGrid.VerticalThickness) / Data.Ratio1.Value;
-            y += xyc2;
+            y += offset1;
             z = Height - MarginGrid.Bottom;
             // If the point falls below the grid bottom, it slides right along the slope and is
             // clamped to the bottom edge.
@@ -182,7 +182,7 @@ namespace XUtility.Audio.Draw
             x = Data.Threshole1.Percentage * (Width - MarginGrid.HorizontalThickness) + MarginGrid.Left;
             y = (1 - Data.Threshole1.Percentage) * (Height - MarginGrid.VerticalThickness) + MarginGrid.Top;
             rectThr1.Left = (float)x - FilterRectWH;
-            rectThr1.Top = (float)(y + xyc2) - FilterRectWH; ;
+            rectThr1.Top = (float)(y + offset1) - FilterRectWH; ;
             rectThr1.Right = rectThr1.Left + FilterRectWH * 2;
             rectThr1.Bottom = rectThr1.Top + FilterRectWH * 2;
             
@@ -192,7 +192,7 @@ namespace XUtility.Audio.Draw
             // The right ratio point rises above the upper threshold by its drop divided by Ratio2,
             // then Offset2 shifts it.
             y -= z / Data.Ratio2.Value;
-            y += xyc;
+            y += offset2;
             z = MarginGrid.Top;
             // Above the grid top, the point slides left along the slope and is clamped to the top
             // edge.
@@ -209,7 +209,7 @@ namespace XUtility.Audio.Draw
             x = Data.Threshole2.Percentage * (Width - MarginGrid.HorizontalThickness) + MarginGrid.Left;
             y = (1 - Data.Threshole2.Percentage) * (Height - MarginGrid.VerticalThickness) + MarginGrid.Top;            
             rectThr2.Left = (float)x - FilterRectWH;
-            rectThr2.Top = (float)(y + xyc) - FilterRectWH; ;
+            rectThr2.Top = (float)(y + offset2) - FilterRectWH; ;
             rectThr2.Right = rectThr2.Left + FilterRectWH * 2;
             rectThr2.Bottom = rectThr2.Top + FilterRectWH * 2;
             

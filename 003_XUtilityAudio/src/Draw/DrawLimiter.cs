@@ -141,8 +141,8 @@ namespace XUtility.Audio.Draw
 
             // The handle rises above the threshold by its drop divided by Ratio2, the inverse of
             // the Ratio2 case in Move.
-            double bli = (1 - Data.Threshole2.Percentage) * (Height - MarginGrid.VerticalThickness);
-            mouseY -= bli / Data.Ratio2.Value;
+            double thr1 = (1 - Data.Threshole2.Percentage) * (Height - MarginGrid.VerticalThickness);
+            mouseY -= thr1 / Data.Ratio2.Value;
             rectRat.Left = (float)(Width - MarginGrid.Right - FilterRectWH);
             rectRat.Right = (float)(Width - MarginGrid.Right + FilterRectWH);
             rectRat.Top = (float)(mouseY - FilterRectWH);

@@ -204,7 +204,7 @@ namespace XUtility.Audio.Draw
             }
             for (int i = 0; i < DataXover.Length; i++)
             {
-                colXover(i);
+                calXover(i);
             }
             calAll();
             InvalidateSurface();
@@ -220,10 +220,10 @@ namespace XUtility.Audio.Draw
                 // Q handles follow the selected EQ, so they are moved whenever any EQ is
                 // recalculated while one is selected.
                 if (ShowQBland && SelectItem.DrawQ)
-                    colQ();
+                    calQ();
             }
         }
-        private void colQ()
+        private void calQ()
         {
             // FilterRectWH / 2 is integer division before the density scaling: 20 gives 10 *
             // Density.
@@ -249,20 +249,20 @@ namespace XUtility.Audio.Draw
             {
                 foreach (int item in index)
                 {
-                    colXover(item);
+                    calXover(item);
                 }
             }
             else
             {
                 for (int i = 0; i < DataXover.Length; i++)
                 {
-                    colXover(i);
+                    calXover(i);
                 }
             }
             calAll();
             InvalidateSurface();
         }
-        private void colXover(int i)
+        private void calXover(int i)
         {
             if (i < DataXover.Length && doubleAll.Length != 0)
             {

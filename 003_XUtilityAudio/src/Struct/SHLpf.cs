@@ -62,14 +62,14 @@ namespace XUtility.Audio.Struct
         }
 
         /// <summary>
-        /// Scales each curve value by time and shifts it by zroe into a Y pixel, e.g. 3 dB at scale
+        /// Multiplies each curve value by scale and adds zero to give a Y pixel, e.g. 3 dB at scale
         /// -2 and zero line 100 gives Y 94.
         /// </summary>
-        public void Double2Float(float time, double zroe)
+        public void Double2Float(float scale, double zero)
         {
             for (int a = 0; a < 纵坐标值d.Length && a < 纵坐标值p.Length; a++)
             {
-                纵坐标值p[a].Y = (float)(纵坐标值d[a] * time + zroe);
+                纵坐标值p[a].Y = (float)(纵坐标值d[a] * scale + zero);
             }
         }
 
